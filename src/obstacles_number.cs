@@ -1,0 +1,9 @@
+using UnityEngine;
+
+ 
+/// <summary>
+/// Marker component with no members.
+/// </summary>
+public class obstacles_number : MonoBehaviour {
+ 
+}
