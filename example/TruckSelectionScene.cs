@@ -1,0 +1,9 @@
+// The TruckSelection scene, as the host builds it.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void TruckSelection()
+	{
+	}
+}

@@ -1,0 +1,178 @@
+// Stand-in for the Unity engine (not Unity's code): the built-in components. Drawing, sound output and physics are plain.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class RequireComponent : Attribute
+	{
+		internal Type type;
+		public RequireComponent(Type type) { this.type = type; }
+	}
+
+	public class Texture : Object { }
+	public class Texture2D : Texture { }
+	public class Shader : Object { }
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Shader shader;
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public Material(Material source)
+		{
+			name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader;
+			colors = new Dictionary<string, Color>(source.colors);
+		}
+		public Material(string name) { this.name = name; }
+		public Color GetColor(string property) { return property == "_Color" ? color : colors.TryGetValue(property, out Color c) ? c : Color.black; }
+		public void SetColor(string property, Color c) { if (property == "_Color") color = c; else colors[property] = c; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material own;
+		Material[] ownAll;
+		public Material sharedMaterial;
+		public Material[] sharedMaterials = new Material[0];
+		// The renderer's own copy, made on first use.
+		public Material material
+		{
+			get { if (own == null && sharedMaterial != null) own = sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" }; return own; }
+			set { own = sharedMaterial = value; }
+		}
+		public Material[] materials
+		{
+			get { if (ownAll == null) ownAll = sharedMaterials = sharedMaterials.Select(m => new Material(m) { name = m.name + " (Instance)" }).ToArray(); return ownAll; }
+			set { ownAll = sharedMaterials = value; }
+		}
+		internal void ForgetCopies() { own = null; ownAll = null; }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+	}
+	public class MeshRenderer : Renderer { }
+
+	public class Camera : Behaviour
+	{
+		public float depth, fieldOfView = 60;
+		float? aspectSet;
+		public float aspect { get { return aspectSet ?? (float)Screen.width / Screen.height; } set { aspectSet = value; } }
+		// The enabled, live camera tagged MainCamera.
+		public static Camera mainCamera
+		{
+			get { return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.camera).FirstOrDefault(c => c != null && c.enabled); }
+		}
+		public static Camera main { get { return mainCamera; } }
+		float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			return new Vector3((l.x / (l.z * Tan * aspect) + 1) / 2 * Screen.width, (l.y / (l.z * Tan) + 1) / 2 * Screen.height, l.z);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 s)
+		{
+			Vector3 l = new Vector3((s.x / Screen.width * 2 - 1) * s.z * Tan * aspect, (s.y / Screen.height * 2 - 1) * s.z * Tan, s.z);
+			return transform.position + transform.rotation * l;
+		}
+	}
+
+	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
+	public class Animation : Behaviour { }
+	public class ParticleEmitter : Component { public bool emit = true; public bool enabled = true; }
+
+	public class TextMesh : Component { public string text = ""; public float characterSize = 1; }
+
+	public class AudioClip : Object { public float length = 1; }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1, pitch = 1;
+		public bool loop, mute, playOnAwake = true;
+		float until = -1;
+		public void Play() { until = clip == null ? Time.time : loop ? float.MaxValue : Time.time + clip.length; }
+		public void PlayOneShot(AudioClip c) { }
+		public void Stop() { until = -1; }
+		public bool isPlaying { get { return Time.time < until; } }
+	}
+
+	public static class AudioListener { public static float volume = 1; }
+
+	public static class RenderSettings { public static Material skybox; public static float haloStrength; }
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		internal Bounds Box { get { return new Bounds(transform.position, transform.lossyScale); } }
+	}
+	public class BoxCollider : Collider { }
+
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+	}
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public RigidbodyConstraints constraints;
+		public bool isKinematic, useGravity = true, freezeRotation;
+		public Vector3 force;
+		// Not simulated: the force is kept for whoever wants to read it.
+		public void AddForce(Vector3 f) { force += f; }
+	}
+
+	public struct ContactPoint { public Vector3 point, normal; }
+	public class Collision
+	{
+		public GameObject gameObject;
+		public ContactPoint[] contacts = new ContactPoint[0];
+		public Transform transform { get { return gameObject.transform; } }
+		public Collider collider { get { return gameObject.collider; } }
+	}
+	public struct RaycastHit { public Transform transform; public Collider collider; public Vector3 point; }
+
+	public static class Physics
+	{
+		public static void IgnoreCollision(Collider a, Collider b) { }
+		// Boxes of the live, enabled colliders; the nearest box the segment enters is hit (not one it starts in).
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit)
+		{
+			hit = new RaycastHit(); float best = 2;
+			foreach (Collider c in Engine.Live().Select(g => g.collider).Where(c => c != null && c.enabled))
+			{
+				Bounds b = c.Box; float t0 = 0, t1 = 1; bool inside = true;
+				for (int i = 0; i < 3; i++)
+				{
+					float s = i == 0 ? start.x : i == 1 ? start.y : start.z, d = (i == 0 ? end.x : i == 1 ? end.y : end.z) - s;
+					float lo = (i == 0 ? b.center.x : i == 1 ? b.center.y : b.center.z) - (i == 0 ? b.extents.x : i == 1 ? b.extents.y : b.extents.z);
+					float hi = lo + 2 * (i == 0 ? b.extents.x : i == 1 ? b.extents.y : b.extents.z);
+					inside &= s >= lo && s <= hi;
+					if (Math.Abs(d) < 1e-6f) { if (s < lo || s > hi) t0 = 2; continue; }
+					float a = (lo - s) / d, e = (hi - s) / d;
+					t0 = Math.Max(t0, Math.Min(a, e)); t1 = Math.Min(t1, Math.Max(a, e));
+				}
+				if (!inside && t0 <= t1 && t0 < best) { best = t0; hit = new RaycastHit { transform = c.transform, collider = c, point = start + (end - start) * t0 }; }
+			}
+			return best <= 1;
+		}
+	}
+
+	public class GUIStyle
+	{
+		public int fontSize;
+		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
+	}
+
+	public static class GUI
+	{
+		// True when a tap ends inside the rect this frame (GUI rects have their origin at the top left).
+		public static bool Button(Rect r, string text) { return Input.GetMouseButtonUp(0) && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)); }
+		public static bool Button(Rect r, string text, GUIStyle style) { return Button(r, text); }
+		public static void Label(Rect r, string text, GUIStyle style) { }
+		public static void Box(Rect r, string text) { }
+	}
+}
