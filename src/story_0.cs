@@ -19,13 +19,14 @@ public class story_0 : MonoBehaviour
     GameObject goTextMeshTruck;
     public AudioClip bgAudio;
     /// <summary>
-    /// Static, so story_1 can halt and resume the jitter; it is never reset on scene load, so a
-    /// true value carries into the next run.
+    /// Static, so story_1 can halt and resume the jitter; cleared when the drive starts, so a true
+    /// value left by the last run does not carry into the next.
     /// </summary>
     public static bool blnStop = false;
 	// Use this for initialization
 	IEnumerator Start ()
 	{
+        blnStop = false;
         goTextMeshTruck = GameObject.Find("1_playertruck/text_MT").gameObject;
         goWheelFL = GameObject.Find("FL").gameObject;
 		goWheelFR = GameObject.Find("FR").gameObject;
