@@ -38,11 +38,11 @@ namespace UnityEngine
 		Material[] ownAll;
 		public Material sharedMaterial;
 		public Material[] sharedMaterials = new Material[0];
-		// The renderer's own copy, made on first use.
+		// The renderer's own copy, made on first use (also of a material assigned to it, which other renderers may share).
 		public Material material
 		{
 			get { if (own == null && sharedMaterial != null) own = sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" }; return own; }
-			set { own = sharedMaterial = value; }
+			set { sharedMaterial = value; own = null; }
 		}
 		public Material[] materials
 		{
