@@ -15,7 +15,7 @@ public static class Play
 	{
 		if (!registered) { Scenes.Register(); registered = true; }
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "truckgame-tests-playerprefs.txt");
-		if (fresh) File.Delete(PlayerPrefs.FilePath);
+		if (fresh) { File.Delete(PlayerPrefs.FilePath); PlayerPrefs.All.Clear(); }
 		Debug.quiet = true;
 		Engine.LoadLevel(scene);
 		Engine.Frame();
