@@ -43,7 +43,7 @@ namespace UnityEngine
 		// A new start: no objects, the clock at 0, input and network back to the device's defaults.
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToList()) g.destroyed = true;
+			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); doomed.Clear(); coroutines.Clear(); invokes.Clear();
 			nextLevel = null; frame = 0; Time.time = 0; Random.rng = new System.Random(1);
 			Input.held = Input.down = Input.up = false; Input.keys.Clear(); Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
