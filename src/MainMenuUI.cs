@@ -656,6 +656,7 @@ public class MainMenuUI : MonoBehaviour
 		string purchaseString = string.Empty;
 		InAppPurchase = Purchase.process;
 		goPopupbg.renderer.enabled = true;
+		addBullets = addGrenades = addRockets = addMissiles = 0;
 			if (ammosBullets != 0){
 				addBullets = ammosBullets;
 				
@@ -806,8 +807,8 @@ public class MainMenuUI : MonoBehaviour
 				tm.transform.localPosition = new Vector3(0.4f,0.4f,0.25f);
 				tm.transform.parent.collider.enabled = false;//Disable this truck permanently.
 				
-				strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon1").Substring(2,2);
-				ammo1 = int.Parse (CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"ammos1"));
+				strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"weapon1").Substring(2,2);
+				ammo1 = int.Parse (CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"ammos1"));
 				
 				for (int tk = 0; tk<totalTrucks; tk++)
 				{
@@ -829,11 +830,11 @@ public class MainMenuUI : MonoBehaviour
 					PlayerPrefs.SetInt("bullets",ammo1);
 				}
 				
-				if (CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon2") == "null"){
-					strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon2");
+				if (CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"weapon2") == "null"){
+					strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"weapon2");
 				}else{
-					strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"weapon2").Substring(2,2);
-					ammo2 = int.Parse (CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"ammos2"));
+					strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"weapon2").Substring(2,2);
+					ammo2 = int.Parse (CommonFunctions.getGameDictionaryData("playertruck_"+purchaseTruckNo+"ammos2"));
 					switch (strWeapon2){
 					case "GL":
 						if (PlayerPrefs.HasKey("grenades")){
@@ -1035,6 +1036,7 @@ public class MainMenuUI : MonoBehaviour
 				trbtnCancel.gameObject.SetActiveRecursively(false);
 				trbtnOk.gameObject.SetActiveRecursively(false);
 				isRestore = true;
+				GoogleIAB.queryInventory( productIdentifiers );
 				}
 				
 				break;
@@ -1667,6 +1669,7 @@ public class MainMenuUI : MonoBehaviour
 			}
 		}
 		Debug.Log("length: " + consumeList.Count);
+		if (isRestore){ purchaseFailedEvent("nothing to restore"); }
 		if (consumeList.Count > 0){
 			string[] productIds = new string[consumeList.Count];
 			for (int p = 0; p < consumeList.Count; p++){
@@ -1680,6 +1683,7 @@ public class MainMenuUI : MonoBehaviour
 	{
 		isStoreReady = false;
 		Debug.Log( "queryInventoryFailedEvent: " + error );
+		if (isRestore){ purchaseFailedEvent(error); }
 	}
 	
 	void purchaseCompleteAwaitingVerificationEvent( string purchaseData, string signature )
