@@ -1,5 +1,5 @@
 // The MainMenu scene, as the host builds it: the menu (level choice, cash, stats boxes, store boxes, buttons), the store
-// (an active root whose parts wait switched off: cash, ammo, and the truck list the store camera scrolls), the popups
+// (an active root whose parts wait switched off: tabs, cash, ammo, and the truck list the store camera scrolls), the popups
 // (off-screen until slid in) and the sounds. MainMenuUI sits on a root of its own, so it runs in the store too.
 using System.Collections.Generic;
 using UnityEngine;
@@ -24,7 +24,7 @@ public static partial class Scenes
 		List<ObserverCollider> all = new List<ObserverCollider>(), shop = new List<ObserverCollider>();
 		System.Func<string, GameObject, List<ObserverCollider>, GameObject> btn = (name, parent, list) =>
 		{
-			ObserverCollider b = Button(name, parent, name == "btnOk" || name == "btnCancel" ? "tagBtnColorChange" : list == all ? "tagButtonClickable" : "Untagged");
+			ObserverCollider b = Button(name, parent, name == "btnOk" || name == "btnCancel" || name.Contains("_btn_") ? "tagBtnColorChange" : list == all ? "tagButtonClickable" : "Untagged");
 			list.Add(b);
 			return b.gameObject;
 		};
@@ -57,14 +57,12 @@ public static partial class Scenes
 		ui.goStatsbox4 = statBoxes[3]; ui.goStatsbox5 = statBoxes[4]; ui.goStatsbox6 = statBoxes[5];
 		ui.statTrucksUnlocked = statLabels[0]; ui.statEnemiesDestroyed = statLabels[1]; ui.statLongestFight = statLabels[2];
 		ui.statTotalFights = statLabels[3]; ui.statTotalEarning = statLabels[4]; ui.statTotalExpense = statLabels[5];
-		// Three store boxes, each the way into its part of the store, scaled in one at a time (StoreBoxEffect).
-		string[] storeTabs = { "0_btn_Cash", "1_btn_Ammos", "2_btn_Trucks" };
+		// Three store boxes, scaled in one at a time (StoreBoxEffect).
 		GameObject[] storeBoxes = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
 			storeBoxes[i] = Quad("storebox_" + (i + 1), menu);
 			storeBoxes[i].transform.localScale = new Vector3(1, 0, 0.01f);
-			btn(storeTabs[i], storeBoxes[i], all);
 		}
 		ui.goStorebox1 = storeBoxes[0]; ui.goStorebox2 = storeBoxes[1]; ui.goStorebox3 = storeBoxes[2];
 		foreach (string name in new[] { "btnStore", "btnInfo", "btnSound", "btnSoundMute", "btnTwitter", "btnFacebook", "btnMoreGames", "btnGamecenter", "btnLeaderboard", "btnPlayStory" })
@@ -75,9 +73,10 @@ public static partial class Scenes
 		// ---- the store ----
 		GameObject store = Obj("Store");
 		ui.tmTotalCashValue_atStore = Label("lbl_TotalCash", Quad("icon_cash", store));
-		ui.trCash_lbl = Label("lbl_Cash", store, "Cash").transform;
-		ui.trAmmos_lbl = Label("lbl_Ammos", store, "Ammo").transform;
-		ui.trTrucks_lbl = Label("lbl_Trucks", store, "Trucks").transform;
+		// The store's tabs: the label of the part shown is hidden.
+		ui.trCash_lbl = Label("lbl_Cash", btn("0_btn_Cash", store, all), "Cash").transform;
+		ui.trAmmos_lbl = Label("lbl_Ammos", btn("1_btn_Ammos", store, all), "Ammo").transform;
+		ui.trTrucks_lbl = Label("lbl_Trucks", btn("2_btn_Trucks", store, all), "Trucks").transform;
 		btn("btnBackStore", store, shop).renderer.sharedMaterial = ui.matGlowOff;
 		ui.goStoreCash = Obj("1_Cash_Inapp", store);
 		for (int i = 1; i <= 7; i++) btn("btn" + i, ui.goStoreCash, shop);

@@ -108,7 +108,7 @@ public class MainMenuTests
 	public void AmmoPacksTakeTheirPriceAndAddExactlyThatPack()
 	{
 		Menu(2000);
-		Taps("1_btn_Ammos", "btn_missiles", "btnCancel", "btn_bullets", "btnOk", "btn_grenades");
+		Taps("btnStore", "1_btn_Ammos", "btn_missiles", "btnCancel", "btn_bullets", "btnOk", "btn_grenades");
 		Assert.Equal(" You are going to purchase\n\n 200 - Grenades \n\n with 1000 cash", Msg);
 		Taps("btnOk", "btn_rockets");
 		Assert.StartsWith("Ooops!!!", Msg);
@@ -169,7 +169,7 @@ public class MainMenuTests
 	public void CashPacksNeedTheNetworkAndAPaidAnswer()
 	{
 		Menu();
-		Taps("0_btn_Cash", "btn1");
+		Taps("btnStore", "0_btn_Cash", "btn1");
 		Assert.Equal("No internet connection", Msg);
 		Play.Tap("btnOk");
 		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
@@ -198,7 +198,7 @@ public class MainMenuTests
 	public void RestoreGetsTheBillingAnswerAndCloses()
 	{
 		Menu();
-		Taps("0_btn_Cash", "btn_restore");
+		Taps("btnStore", "0_btn_Cash", "btn_restore");
 		Assert.Equal("No internet connection", Msg);
 		Play.Tap("btnOk");
 		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
@@ -218,7 +218,7 @@ public class MainMenuTests
 	public void BackFromTheStoreShowsTheMenuWithTheCurrentCash()
 	{
 		Menu();
-		Taps("1_btn_Ammos", "btn_bullets", "btnOk", "btnBackStore");
+		Taps("btnStore", "1_btn_Ammos", "btn_bullets", "btnOk", "btnBackStore");
 		Assert.False(Play.Live("Store/2_Ammos"));
 		Assert.Equal("0", Play.Text("MainMenu/icon_cash/lbl_TotalCash"));
 		Assert.Empty(Debug.errors);
@@ -292,7 +292,7 @@ public class MainMenuTests
 	public void StoreSellsAtExactlyThePrice(string part, string item, int cash, bool sold)
 	{
 		Menu(cash);
-		Taps(part, item, "btnOk");
+		Taps("btnStore", part, item, "btnOk");
 		Assert.Equal(sold ? 0 : cash, Pref("totalcash"));
 	}
 
