@@ -251,8 +251,9 @@ public class MainMenuTests
 	{
 		Menu();
 		HZInterstitialAd.shown.Clear(); Heyzap.leaderboardsShown.Clear(); Heyzap.achievementsShown = 0;
+		// All the places, as the other scenes read theirs from the same settings.
 		XmlDocument xml = new XmlDocument();
-		xml.LoadXml("<main><android><isbannerad>yes</isbannerad><isfullad>yes</isfullad><mainmenu>" + network + "</mainmenu></android></main>");
+		xml.LoadXml("<main><android><isbannerad>yes</isbannerad><isfullad>yes</isfullad><mainmenu>" + network + "</mainmenu><truckselection>leadbolt</truckselection><gameover>leadbolt</gameover></android></main>");
 		CommonFunctions.setAdSettings(xml.SelectNodes("main/android"));
 		Taps("btnMoreGames", "btnGamecenter", "btnLeaderboard");
 		Assert.Equal(heyzapAds, HZInterstitialAd.shown.Count);
