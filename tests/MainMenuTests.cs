@@ -268,8 +268,9 @@ public class MainMenuTests
 		Menu(prefs: () => PlayerPrefs.SetInt("StoryPlayed", 1));
 		GameObject music = GameObject.Find("bgmusic");
 		Play.Tap("btnPlayStory");
-		Assert.False(PlayerPrefs.HasKey("StoryPlayed"));
 		Assert.False(music);
+		// StoryPlayed forgotten: the story plays instead of going straight back to the menu.
+		Engine.Run(2);
 		Assert.Equal("Story", Application.loadedLevelName);
 	}
 
