@@ -7,6 +7,11 @@ public class MachineGun : MonoBehaviour
 {
 	public int bulletsLeft;
 
+	public void AddBullets(int count)
+	{
+		bulletsLeft += count;
+	}
+
 	public void StartFiring()
 	{
 	}

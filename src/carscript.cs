@@ -148,6 +148,8 @@ public class carscript : MonoBehaviour {
 	void  Awake (){
 		Screen.sleepTimeout=-1;
 		isTruckCrashed=false;
+		isGameOver=false;
+		cntPlayerLife=playerResistance=int.Parse(CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"resistance"));
 		// Seeds the key so that GetInt always reads a defined 0 on the first run.
 		if (!PlayerPrefs.HasKey("achievement_cash")){
 			PlayerPrefs.SetInt("achievement_cash",0);
