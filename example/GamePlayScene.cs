@@ -239,7 +239,7 @@ public static partial class Scenes
 		{
 			obstaclesMove m = go.AddComponent<obstaclesMove>();
 			m.MoveDirection = move; m.speed = 3;
-			Spin(go, "z", move.StartsWith("-") ? 180 : -180);
+			Spin(Quad("drum", go), "z", move.StartsWith("-") ? 180 : -180);
 		}
 		return go;
 	}
@@ -255,7 +255,8 @@ public static partial class Scenes
 		shot.enabled = false;
 		Chopper c = go.AddComponent<Chopper>();
 		c.firstShot = shot.gameObject;
-		c.chopperSound = Sound("snd_chopper", go, 3);
+		c.chopperSound = Sound("snd_chopper", go);
+		c.chopperSound.loop = true;
 		return go;
 	}
 
@@ -275,7 +276,7 @@ public static partial class Scenes
 		Trigger(Obj("stormeffectcoll", storm)).AddComponent<stormeffect>();
 		Engine.RegisterPrefab("prefabs/Effects/power/stormeffect", storm);
 		Engine.RegisterPrefab("prefabs/Effects/power/jumbo", Follower("jumbo", 2));
-		GameObject ammo = Follower("cylinder15", 1);
+		GameObject ammo = Follower("cylinder15", 1.5f);
 		Points_Number points = Label("+10", ammo, "+10").gameObject.AddComponent<Points_Number>();
 		points.speed = 3; points.destroyTime = 1;
 		Engine.RegisterPrefab("prefabs/Effects/power/cylinder15", ammo);

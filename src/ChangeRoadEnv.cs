@@ -119,8 +119,8 @@ public class ChangeRoadEnv : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Leaving the bridge stops the water spray and turns this trigger off, so each bridge switches
-	/// the scenery only once.
+	/// Leaving the bridge stops the water spray and turns this trigger off until createtrack arms it
+	/// again further on in the run.
 	/// </summary>
 	void OnTriggerExit(Collider collision)
 	{

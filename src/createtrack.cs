@@ -280,6 +280,11 @@ void Update () {
     }
     if(carscript.isStartingScenario)
     { return; }
+    // Every changeDist of the run arms the bridge trigger again; once the truck has left it, the next one can arm.
+    if(ChangeRoadEnv.statucChangeEnv==0)
+    { ChangeRoadEnv.statucChangeEnv=1; changeEnvFlag=false; }
+    if(!changeEnvFlag && carscript.runDistance>=cntDist)
+    { changeEnvFlag=true; cntDist+=changeDist; GameObject.FindWithTag("tagBridgeStart").collider.enabled=true; }
     // Checks one patch per frame in round-robin; trackCount wraps to 0 one frame after the last
     // index.
     if (trackCount < trackPatch.Length)
