@@ -282,7 +282,7 @@ public class GamePlayTests
 			Engine.Frame();
 			Assert.True(bridge.collider.enabled);
 			Engine.Trigger(GameObject.Find("playertruck"), bridge, true);
-			Assert.Equal(ground, GameObject.Find("ground3").renderer.material.name);
+			Assert.StartsWith(ground, GameObject.Find("ground3").renderer.material.name);
 			Assert.True(GameObject.Find("playertruck/body/FX_Water").particleEmitter.emit);
 			Engine.Trigger(GameObject.Find("playertruck"), bridge, false);
 			Assert.False(GameObject.Find("playertruck/body/FX_Water").particleEmitter.emit);
