@@ -11,12 +11,14 @@ public class GamePlayTests
 	// then it runs that many seconds (the intro takes 4.2).
 	static carscript Fight(float seconds = 4.5f, MainMenuUI.GameLevel level = MainMenuUI.GameLevel.Level1_Mafia, int truck = 0)
 	{
-		MainMenuUI.gamelevel = level;
-		TruckSelection.selectedTruck = (TruckSelection.Truck)truck;
-		CommonFunctions.initAds();
 		Input.acceleration = Vector3.zero;
 		Input.deviceOrientation = DeviceOrientation.Unknown;
-		Play.Start("GamePlay");
+		Play.Start("GamePlay", true, () =>
+		{
+			MainMenuUI.gamelevel = level;
+			TruckSelection.selectedTruck = (TruckSelection.Truck)truck;
+			CommonFunctions.initAds();
+		});
 		PlayerPrefs.SetInt("gameLevel", (int)level);
 		foreach (string k in new[] { "totalcash", "totalearning" }) PlayerPrefs.SetInt(k, 1000);
 		foreach (string k in new[] { "enemiesdestroyed", "totalfights", "totalexpense" }) PlayerPrefs.SetInt(k, 0);
