@@ -69,8 +69,10 @@ namespace UnityEngine
 	// Kept in a file so the next run finds them.
 	public static class PlayerPrefs
 	{
-		public static string FilePath = "playerprefs.txt";
+		static string filePath = "playerprefs.txt";
 		static Dictionary<string, object> values;
+		// Set again (as a new start does), the file is read anew.
+		public static string FilePath { get { return filePath; } set { filePath = value; values = null; } }
 		static string loadedFrom;
 		public static IDictionary<string, object> All { get { Load(); return values; } }
 		static void Load()
