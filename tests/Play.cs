@@ -9,12 +9,14 @@ using Xunit;
 public static class Play
 {
 	static bool registered;
+	// The test run's own file, beside its build (runs in other worktrees have theirs).
+	public static readonly string PrefsFile = Path.Combine(System.AppContext.BaseDirectory, "test-playerprefs.txt");
 
 	// A new start of the game at that scene; fresh: no PlayerPrefs yet.
 	public static void Start(string scene, bool fresh = true)
 	{
 		if (!registered) { Scenes.Register(); registered = true; }
-		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "truckgame-tests-playerprefs.txt");
+		PlayerPrefs.FilePath = PrefsFile;
 		if (fresh) File.Delete(PlayerPrefs.FilePath);
 		Debug.quiet = true;
 		Engine.LoadLevel(scene);
