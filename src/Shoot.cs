@@ -34,7 +34,7 @@ public class Shoot : MonoBehaviour {
         }
 
         //Get weapon from DB to be used
-        strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck + "weapon1");
+        strWeapon1 = CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck + "weapon1").Substring(2,2);
         strWeapon2 = CommonFunctions.getGameDictionaryData("playertruck_" + (int)TruckSelection.selectedTruck + "weapon2");
 
 
@@ -89,6 +89,7 @@ public class Shoot : MonoBehaviour {
         else
         {
             NoOfWeapons = 2;
+            strWeapon2 = strWeapon2.Substring(2,2);
 
             if (strWeapon2 == "MG")
             {
