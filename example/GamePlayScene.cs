@@ -104,6 +104,7 @@ public static partial class Scenes
 		track.arrObstaclesLevel3 = new[] { Obstacle("barricade", obstacles, ""), Obstacle("barrel", obstacles, "-x") };
 
 		Obj("AddTruck").AddComponent<AddTruck>();
+		Weapons();
 	}
 
 	// A player truck as AddTruck loads it: its guns as its first children (the secondary before the primary, as Shoot

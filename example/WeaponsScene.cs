@@ -1,0 +1,56 @@
+// The weapons' part of the GamePlay scene: the truck's guns facing the road ahead, the obstacles' container tagged
+// (the truck's projectiles read the tag off the root of what they hit), and a sentry gun beside the road with its
+// shoot_point, a bullet and a rocket launcher, and what it takes to be destroyed.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Weapons()
+	{
+		for (int t = 0; t < 12; t++)
+			foreach (MachineGun gun in ((GameObject)Resources.Load("prefabs/playertrucks/" + (MainMenuUI.GameLevel)(t / 3 + 1) + "/" + (t + 1) + "_playertruck")).GetComponentsInChildren<MachineGun>(true))
+				gun.transform.localRotation = Quaternion.Euler(0, 180, 0);
+		GameObject.Find("_obstacles").tag = "tagObstacles";
+
+		GameObject explosion = Quad("sentryexplosion");
+		explosion.AddComponent<ParticleEmitter>();
+		AutoDestroy d = explosion.AddComponent<AutoDestroy>();
+		d.time = 1; d.isExplosion = true;
+		Engine.RegisterPrefab("prefabs/Effects/explosions/sentryexplosion", explosion);
+		GameObject bullet = SentryProjectile("sentrybullet");
+		bullet.tag = "tagBullet";
+		bullet.AddComponent<sentryBullets>().explosion = explosion;
+		Engine.RegisterPrefab("prefabs/weapons/sentrybullet", bullet);
+		// A rocket carries its own view, the Camera its hit switches off for the main camera.
+		GameObject rocket = SentryProjectile("sentryrocket");
+		rocket.AddComponent<Rocket>().explosion = explosion;
+		Camera view = Cam("Camera");
+		view.enabled = false;
+		view.transform.parent = rocket.transform;
+		Engine.RegisterPrefab("prefabs/weapons/sentryrocket", rocket);
+
+		GameObject sentry = Quad("sentrygun", null, -12, 0, -600);
+		sentry.transform.rotation = Quaternion.Euler(0, 180, 0);
+		sentry.AddComponent<BoxCollider>();
+		sentry.AddComponent<SentryGun>();
+		RocketLauncher guns = sentry.AddComponent<RocketLauncher>(), rockets = sentry.AddComponent<RocketLauncher>();
+		guns.projectile = bullet.rigidbody;
+		rockets.projectile = rocket.rigidbody;
+		rockets.reloadTime = 3; rockets.ammoCount = 10;
+		sentry.AddComponent<DamageReceiver>().detonationDelay = 0.5f;
+		Spin(sentry, "y", 360);
+		sentry.GetComponent<RotateObject>().enabled = false;
+		sentry.AddComponent<AudioSource>().clip = new AudioClip { name = "snd_sentry_explode", length = 2 };
+		Sound("shoot_point", sentry, 0.3f).transform.localPosition = new Vector3(0, 1, 2);
+		Emitter("smoke", sentry);
+	}
+
+	static GameObject SentryProjectile(string name)
+	{
+		GameObject go = Quad(name);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<AutoDestroy>().time = 3;
+		return go;
+	}
+}
