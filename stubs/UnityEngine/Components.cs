@@ -12,18 +12,15 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Shader : Object { }
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Shader shader;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Material(Material source)
 		{
-			name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader;
+			name = source.name; color = source.color; mainTexture = source.mainTexture;
 			colors = new Dictionary<string, Color>(source.colors);
 		}
 		public Material(string name) { this.name = name; }
@@ -35,21 +32,14 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material own;
-		Material[] ownAll;
 		public Material sharedMaterial;
-		public Material[] sharedMaterials = new Material[0];
 		// The renderer's own copy, made on first use (also of a material assigned to it, which other renderers may share).
 		public Material material
 		{
 			get { if (own == null && sharedMaterial != null) own = sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" }; return own; }
 			set { sharedMaterial = value; own = null; }
 		}
-		public Material[] materials
-		{
-			get { if (ownAll == null) ownAll = sharedMaterials = sharedMaterials.Select(m => new Material(m) { name = m.name + " (Instance)" }).ToArray(); return ownAll; }
-			set { ownAll = sharedMaterials = value; }
-		}
-		internal void ForgetCopies() { own = null; ownAll = null; }
+		internal void ForgetCopies() { own = null; }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
@@ -64,7 +54,6 @@ namespace UnityEngine
 		{
 			get { return Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.camera).FirstOrDefault(c => c != null && c.enabled); }
 		}
-		public static Camera main { get { return mainCamera; } }
 		float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
@@ -89,11 +78,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1;
+		public bool loop;
 		float until = -1;
 		public void Play() { until = clip == null ? Time.time : loop ? float.MaxValue : Time.time + clip.length; }
-		public void PlayOneShot(AudioClip c) { }
 		public void Stop() { until = -1; }
 		public bool isPlaying { get { return Time.time < until; } }
 	}
@@ -117,9 +105,9 @@ namespace UnityEngine
 	}
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
+		public Vector3 velocity;
 		public RigidbodyConstraints constraints;
-		public bool isKinematic, useGravity = true, freezeRotation;
+		public bool freezeRotation;
 		public Vector3 force;
 		// Not simulated: the force is kept for whoever wants to read it.
 		public void AddForce(Vector3 f) { force += f; }
@@ -163,7 +151,6 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public int fontSize;
 		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
 	}
 

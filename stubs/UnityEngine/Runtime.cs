@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float smoothDeltaTime { get { return Engine.FrameTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 	}
 
 	public enum KeyCode { None, Escape, LeftArrow, RightArrow, UpArrow, DownArrow }
@@ -127,7 +126,6 @@ namespace UnityEngine
 		public static readonly List<string> errors = new List<string>();
 		public static bool quiet;
 		public static void Log(object message) { if (!quiet) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { errors.Add(Convert.ToString(message)); Console.Error.WriteLine("Error: " + message); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 	}
@@ -151,7 +149,6 @@ namespace UnityEngine
 			try { text = client.GetStringAsync(url).GetAwaiter().GetResult(); }
 			catch (Exception e) { error = e.Message; }
 		}
-		public bool isDone { get { return true; } }
 	}
 
 	public enum iPhoneMovieControlMode { Full, Minimal, CancelOnTouch, Hidden }
@@ -166,10 +163,8 @@ namespace UnityEngine
 		protected readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string method, params object[] args) { Debug.Log("Android " + className + "." + method); }
-		public T Call<T>(string method, params object[] args) { Call(method, args); return default(T); }
 		public T GetStatic<T>(string field) { Debug.Log("Android " + className + "." + field); return default(T); }
 		public void CallStatic(string method, params object[] args) { Call(method, args); }
-		public T CallStatic<T>(string method, params object[] args) { return Call<T>(method, args); }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
