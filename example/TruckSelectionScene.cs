@@ -53,7 +53,7 @@ public static partial class Scenes
 		Label("msg", ts.goInAppPopup);
 		ObserverCollider ok = PopupButton("btnOk", ts.goInAppPopup, "OK"), cancel = PopupButton("btnCancel", ts.goInAppPopup, "Cancel");
 		ts.goStartMessagePopup = Quad("StartMessagePopup", popup, 0, 100);
-		Label("msg", ts.goStartMessagePopup, "Pick a truck of your level,\n\nunlock more with cash\n\nand tap Go to fight");
+		Label("msg", ts.goStartMessagePopup);
 		ObserverCollider okStart = PopupButton("btnOkStartMessage", ts.goStartMessagePopup, "OK");
 		ts.allColliders = new[] { back, go, next, prev, unlock, ok, cancel, okStart };
 
