@@ -126,6 +126,8 @@ public static partial class Scenes
 		Quad("power1", truck);
 		carscript car = truck.AddComponent<carscript>();
 		car.listOfWeapons = secondary ? new[] { primary, secondary } : new[] { primary };
+		// The guns face the road ahead: the truck drives along -z.
+		foreach (GameObject gun in car.listOfWeapons) gun.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		car.matHollowbody = new Material("hollowbody");
 		car.matHollowtyre = new Material("hollowtyre");
 		car.cameraShot = new GameObject[2];

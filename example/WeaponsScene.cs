@@ -1,4 +1,4 @@
-// The weapons' part of the GamePlay scene: the truck's guns facing the road ahead, the obstacles' container tagged
+// The weapons' part of the GamePlay scene: the obstacles' container tagged
 // (the truck's projectiles read the tag off the root of what they hit), and a sentry gun beside the road with its
 // shoot_point, a bullet and a rocket launcher, and what it takes to be destroyed.
 using UnityEngine;
@@ -7,9 +7,6 @@ public static partial class Scenes
 {
 	static void Weapons()
 	{
-		for (int t = 0; t < 12; t++)
-			foreach (MachineGun gun in ((GameObject)Resources.Load("prefabs/playertrucks/" + (MainMenuUI.GameLevel)(t / 3 + 1) + "/" + (t + 1) + "_playertruck")).GetComponentsInChildren<MachineGun>(true))
-				gun.transform.localRotation = Quaternion.Euler(0, 180, 0);
 		GameObject.Find("_obstacles").tag = "tagObstacles";
 
 		GameObject explosion = Quad("sentryexplosion");

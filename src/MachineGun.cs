@@ -54,7 +54,8 @@ public class MachineGun : MonoBehaviour
 	{
 		GameObject truck = GameObject.Find("playertruck");
 		if (bulletsLeft <= 0 || !truck) return;
-		createtrack track = GameObject.Find("scriptObject").GetComponent<createtrack>();
+		GameObject scriptObject = GameObject.Find("scriptObject");
+		createtrack track = scriptObject.GetComponent<createtrack>();
 		int kind = Kind(weaponCode);
 		GameObject shot = new[] { track.bulletPool, track.grenadesPool, track.rocketsPool, track.missilesPool }[kind].Spawn(transform.position, transform.rotation, true);
 		if (!shot) return;
@@ -69,7 +70,7 @@ public class MachineGun : MonoBehaviour
 		if (isPlayer)
 		{
 			PlayerPrefs.SetInt(stocks[kind], bulletsLeft);
-			GameObject.Find("scriptObject").SendMessage(name == "Weapon_Primary" ? "BulletCounterRight" : "BulletCounterLeft");
+			scriptObject.SendMessage(name == "Weapon_Primary" ? "BulletCounterRight" : "BulletCounterLeft");
 		}
 	}
 

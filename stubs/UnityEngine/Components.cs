@@ -93,7 +93,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		internal Bounds Box { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class BoxCollider : Collider { }
 
@@ -121,32 +120,13 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public Collider collider { get { return gameObject.collider; } }
 	}
-	public struct RaycastHit { public Transform transform; public Collider collider; public Vector3 point; }
+	public struct RaycastHit { public Transform transform; }
 
 	public static class Physics
 	{
 		public static void IgnoreCollision(Collider a, Collider b) { }
-		// Boxes of the live, enabled colliders; the nearest box the segment enters is hit (not one it starts in).
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit)
-		{
-			hit = new RaycastHit(); float best = 2;
-			foreach (Collider c in Engine.Live().Select(g => g.collider).Where(c => c != null && c.enabled))
-			{
-				Bounds b = c.Box; float t0 = 0, t1 = 1; bool inside = true;
-				for (int i = 0; i < 3; i++)
-				{
-					float s = i == 0 ? start.x : i == 1 ? start.y : start.z, d = (i == 0 ? end.x : i == 1 ? end.y : end.z) - s;
-					float lo = (i == 0 ? b.center.x : i == 1 ? b.center.y : b.center.z) - (i == 0 ? b.extents.x : i == 1 ? b.extents.y : b.extents.z);
-					float hi = lo + 2 * (i == 0 ? b.extents.x : i == 1 ? b.extents.y : b.extents.z);
-					inside &= s >= lo && s <= hi;
-					if (Math.Abs(d) < 1e-6f) { if (s < lo || s > hi) t0 = 2; continue; }
-					float a = (lo - s) / d, e = (hi - s) / d;
-					t0 = Math.Max(t0, Math.Min(a, e)); t1 = Math.Min(t1, Math.Max(a, e));
-				}
-				if (!inside && t0 <= t1 && t0 < best) { best = t0; hit = new RaycastHit { transform = c.transform, collider = c, point = start + (end - start) * t0 }; }
-			}
-			return best <= 1;
-		}
+		// Not simulated: a line meets nothing.
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 	}
 
 	public class GUIStyle

@@ -30,7 +30,7 @@ namespace UnityEngine
 		static readonly List<Pending> invokes = new List<Pending>();
 		static string nextLevel;
 		static bool building;
-		static int order, frame;
+		static int frame;
 
 		// ---- the host's side ----
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -113,7 +113,8 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in Behaviours().ToList()) if (b.on && b.started) Call(b, method, null, false);
 		}
-		static IEnumerable<MonoBehaviour> Behaviours() { return objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()); }
+		// Callers take a copy before calling scripts, which may add and remove objects.
+		static IEnumerable<MonoBehaviour> Behaviours() { return objects.SelectMany(g => g.components.OfType<MonoBehaviour>()); }
 		public static IEnumerable<GameObject> Live() { return objects.Where(g => g.activeInHierarchy); }
 
 		internal static void RequestLevel(string name)
@@ -128,9 +129,9 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			building = true;
 			try { scenes[name](); } finally { building = false; }
-			foreach (GameObject g in objects.ToList()) Refresh(g);
+			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) Refresh(g);
 		}
-		internal static void Register(GameObject go) { go.order = order++; objects.Add(go); }
+		internal static void Register(GameObject go) { objects.Add(go); }
 
 		// Awake, OnEnable and OnDisable as objects and behaviours come and go.
 		internal static void Refresh(GameObject go)
@@ -252,7 +253,6 @@ namespace UnityEngine
 			foreach (Object o in map.Values.ToList()) if (o is MonoBehaviour) Remap(o, map);
 			building = wasBuilding;
 			copy.name = src.name + "(Clone)";
-			copy.activeSelf = src.activeSelf;
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			Refresh(copy);

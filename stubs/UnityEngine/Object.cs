@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -37,7 +36,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true, prefab, kept;
-		internal int order;
 		public string tag = "Untagged";
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -133,12 +131,10 @@ namespace UnityEngine
 		public Light light { get { return go.light; } }
 		public Animation animation { get { return go.animation; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void BroadcastMessage(string method) { go.BroadcastMessage(method); }

@@ -72,18 +72,17 @@ namespace UnityEngine
 		static Dictionary<string, object> values;
 		// Set again (as a new start does), the file is read anew.
 		public static string FilePath { get { return filePath; } set { filePath = value; values = null; } }
-		static string loadedFrom;
 		public static IDictionary<string, object> All { get { Load(); return values; } }
 		static void Load()
 		{
-			if (values != null && loadedFrom == FilePath) return;
-			values = new Dictionary<string, object>(); loadedFrom = FilePath;
+			if (values != null) return;
+			values = new Dictionary<string, object>();
 			if (!File.Exists(FilePath)) return;
 			foreach (string line in File.ReadAllLines(FilePath))
 			{
 				string[] p = line.Split('\t');
 				if (p.Length < 3) continue;
-				string v = p[2].Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\");
+				string v = System.Text.RegularExpressions.Regex.Replace(p[2], @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value);
 				values[p[1]] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
 			}
 		}
