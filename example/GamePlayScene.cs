@@ -44,6 +44,7 @@ public static partial class Scenes
 		GameObject bridge = Obj("bridge", patches[2]);
 		bridge.tag = "tagBridgeStart";
 		bridge.AddComponent<BoxCollider>().isTrigger = true;
+		bridge.transform.localScale = Across;
 		ChangeRoadEnv env = bridge.AddComponent<ChangeRoadEnv>();
 		env.matSkyLevel1 = new Material("sky_level1"); env.matSkyLevel2 = new Material("sky_level2");
 		env.matSkyLevel3 = new Material("sky_level3"); env.matSkyLevel4 = new Material("sky_level4");
@@ -53,6 +54,8 @@ public static partial class Scenes
 
 		// The game-play UI on its camera: the camera button, the fire buttons, life and ammo.
 		GameObject gui = Cam("camGUI", "Untagged", 2).gameObject;
+		// Away from the road, where the sentry's shots fly back to the world's origin.
+		gui.transform.position = new Vector3(0, 1000, 0);
 		Material glowOn = new Material("glow_on"), glowOff = new Material("glow_off");
 		Smoothfollow follow = main.gameObject.AddComponent<Smoothfollow>();
 		follow.camColliders = Button("btnCamera", gui);
@@ -126,8 +129,8 @@ public static partial class Scenes
 		Quad("power1", truck);
 		carscript car = truck.AddComponent<carscript>();
 		car.listOfWeapons = secondary ? new[] { primary, secondary } : new[] { primary };
-		// The guns face the road ahead: the truck drives along -z.
-		foreach (GameObject gun in car.listOfWeapons) gun.transform.localRotation = Quaternion.Euler(0, 180, 0);
+		// The guns face the road ahead at the front of the truck (which drives along -z), their shots clear of its box.
+		foreach (GameObject gun in car.listOfWeapons) { gun.transform.localRotation = Quaternion.Euler(0, 180, 0); gun.transform.localPosition = new Vector3(0, 0, -1.8f); }
 		car.matHollowbody = new Material("hollowbody");
 		car.matHollowtyre = new Material("hollowtyre");
 		car.cameraShot = new GameObject[2];
@@ -140,6 +143,9 @@ public static partial class Scenes
 		}
 		return truck;
 	}
+
+	// A trigger across the road, whose edges are at x 6.5 and -6.5.
+	static readonly Vector3 Across = new Vector3(13, 5, 1);
 
 	static GameObject Gun(string name, GameObject parent)
 	{
@@ -210,7 +216,10 @@ public static partial class Scenes
 		car.AddComponent<TrafficCar>();
 		car.AddComponent<removeobjects>().isFromPool = true;
 		GameObject gun = Gun("gun", car);
-		Trigger(Obj("weaponrange", gun, 0, 0, -10)).AddComponent<weaponrange>();
+		// The truck comes up from behind (+z): the range reaches 50 back from the car, across the road.
+		GameObject range = Trigger(Obj("weaponrange", gun, 0, 0, 25));
+		range.transform.localScale = new Vector3(13, 5, 50);
+		range.AddComponent<weaponrange>();
 		policecar pc = car.AddComponent<policecar>();
 		pc.weaponList = new[] { gun };
 		pc.cameraShot = new[] { crashCam.gameObject };
@@ -252,7 +261,9 @@ public static partial class Scenes
 	{
 		GameObject go = Obstacle("chopper", parent, "");
 		Spin(Quad("rotor", go, 0, 2), "y", 720);
-		Trigger(Obj("startachopper", go, 0, 0, 60)).AddComponent<startachopper>();
+		GameObject start = Trigger(Obj("startachopper", go, 0, 0, 60));
+		start.transform.localScale = Across;
+		start.AddComponent<startachopper>();
 		Camera shot = Cam("chopper_cam", "Untagged", 3);
 		shot.transform.parent = go.transform;
 		shot.enabled = false;
@@ -270,6 +281,7 @@ public static partial class Scenes
 		foreach (string d in new[] { "lowdiff", "middiff", "highdiff" })
 		{
 			GameObject marker = Trigger(Obj(d));
+			marker.transform.localScale = Across;
 			marker.AddComponent<removeobjects>();
 			Engine.RegisterPrefab("prefabs/obstacles/" + d, marker);
 		}

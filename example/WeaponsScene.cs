@@ -1,6 +1,7 @@
 // The weapons' part of the GamePlay scene: the obstacles' container tagged
 // (the truck's projectiles read the tag off the root of what they hit), and a sentry gun beside the road with its
-// shoot_point, a bullet and a rocket launcher, and what it takes to be destroyed.
+// shoot_point, its bullet launcher, and what it takes to be destroyed. A rocket launcher's rocket is a prefab beside it:
+// on the same sentry its rockets would leave the shoot_point with the bullets and hit them.
 using UnityEngine;
 
 public static partial class Scenes
@@ -30,10 +31,7 @@ public static partial class Scenes
 		sentry.transform.rotation = Quaternion.Euler(0, 180, 0);
 		sentry.AddComponent<BoxCollider>();
 		sentry.AddComponent<SentryGun>();
-		RocketLauncher guns = sentry.AddComponent<RocketLauncher>(), rockets = sentry.AddComponent<RocketLauncher>();
-		guns.projectile = bullet.rigidbody;
-		rockets.projectile = rocket.rigidbody;
-		rockets.reloadTime = 3; rockets.ammoCount = 10;
+		sentry.AddComponent<RocketLauncher>().projectile = bullet.rigidbody;
 		sentry.AddComponent<DamageReceiver>().detonationDelay = 0.5f;
 		Spin(sentry, "y", 360);
 		sentry.GetComponent<RotateObject>().enabled = false;

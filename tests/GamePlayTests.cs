@@ -34,6 +34,23 @@ public class GamePlayTests
 	static void Hit(carscript car, string by) { Engine.Collide(car.gameObject, new GameObject(by), car.transform.position); }
 	static Vector3 Cam { get { return Camera.mainCamera.transform.position; } }
 
+	// Nothing delivered by hand: the physics brings the cash, the police cars and their shots to the truck.
+	[Fact]
+	public void AFightFromGoPicksUpCashTakesHitsAndEnds()
+	{
+		Input.acceleration = Vector3.zero;
+		Play.Start("TruckSelection", true, () => { MainMenuUI.gamelevel = MainMenuUI.GameLevel.Level1_Mafia; CommonFunctions.initAds(); });
+		PlayerPrefs.SetInt("totalcash", 1000);
+		Play.Tap("btnOkStartMessage");
+		Play.Tap("btnGo");
+		for (int s = 0; s < 120 && !carscript.isGameOver; s++) Engine.Run(1);
+		Assert.Equal("0", Play.Text("lblLife"));
+		Assert.True(PlayerPrefs.GetFloat("longestfight") > 0);
+		int earned = PlayerPrefs.GetInt("totalcash") - 1000;
+		Assert.True(earned > 0 && earned % 20 == 0, "earned " + earned);
+		Assert.Empty(Debug.errors);
+	}
+
 	[Theory]
 	[InlineData(MainMenuUI.GameLevel.Level1_Mafia, 0, "3")]
 	[InlineData(MainMenuUI.GameLevel.Level2_Mobster, 4, "5")]

@@ -29,7 +29,7 @@ public class WeaponsTests
 	static GameObject Enemy(int i) { return Ahead(Track.arrEnemies[i]); }
 	static GameObject Ahead(GameObject car)
 	{
-		car.transform.position = Truck.transform.position - new Vector3(0, 0, 100);
+		car.transform.position = Truck.transform.position - new Vector3(0, 0, 200);
 		car.SetActiveRecursively(true);
 		Engine.Frame();
 		return car;
@@ -107,7 +107,7 @@ public class WeaponsTests
 		Assert.True(car.audio.isPlaying);
 		Assert.True(car.GetComponent<RotateObject>().enabled);
 		Assert.Equal(RigidbodyConstraints.None, car.rigidbody.constraints);
-		Assert.Equal(4000, car.rigidbody.force.y);
+		Assert.Equal(4000 * Engine.FrameTime, car.rigidbody.velocity.y, 3);
 		Assert.Equal(0.22f, car.renderer.material.color.r);
 		Assert.NotNull(GameObject.Find("smallexplosion"));
 		Engine.Trigger(car, bullet, true);
@@ -166,7 +166,7 @@ public class WeaponsTests
 		Engine.Run(0.3f);
 		Assert.Equal(0.22f, door.renderer.material.color.r);
 		Assert.Equal(RigidbodyConstraints.None, door.rigidbody.constraints);
-		Assert.Equal(new Vector3(-1000, 1000, 0), door.rigidbody.force);
+		Assert.Equal(new Vector3(-1000, 1000, 0) * Engine.FrameTime, door.rigidbody.velocity);
 		Assert.True(door.GetComponent<RotateObject>().enabled);
 		Assert.Equal(3, Engine.Live().Count(g => g.name == "smallexplosion"));
 		Engine.Run(0.5f);
@@ -185,11 +185,11 @@ public class WeaponsTests
 		GameObject car = Enemy(0);
 		MachineGun gun = car.GetComponentInChildren<MachineGun>();
 		Engine.Trigger(Truck, GameObject.Find("weaponrange"), true);
-		Engine.Run(0.9f);
+		Engine.Frame();
 		GameObject shot = Shots("enemybullet")[0];
-		Assert.Equal(2, Shots("enemybullet").Length);
 		Assert.True(Vector3.Angle(shot.rigidbody.velocity, Truck.transform.position - shot.transform.position) < 5);
-		Engine.Collide(shot, Truck, Truck.transform.position);
+		Engine.Run(0.9f);
+		Assert.False(shot.active);
 		Assert.Equal("2", Play.Text("lblLife"));
 		Engine.Trigger(car, Pooled("_missiles"), true);
 		Engine.Run(0.3f);
@@ -232,14 +232,14 @@ public class WeaponsTests
 	}
 
 	[Theory]
-	[InlineData("sentrybullet(Clone)", "barricade", false)]
-	[InlineData("sentrybullet(Clone)", "playertruck", true)]
-	[InlineData("sentryrocket(Clone)", "barricade", true)]
+	[InlineData("sentrybullet", "barricade", false)]
+	[InlineData("sentrybullet", "playertruck", true)]
+	[InlineData("sentryrocket", "barricade", true)]
 	public void SentryShotsExplodeWhereTheyHitAndSlowTheTruck(string projectile, string target, bool stays)
 	{
 		Fight(0);
 		Ahead(Track.arrObstacles[0]);
-		GameObject shot = Shots(projectile)[0], hit = GameObject.Find(target);
+		GameObject shot = (GameObject)Object.Instantiate(Resources.Load("prefabs/weapons/" + projectile)), hit = GameObject.Find(target);
 		int explosions = Shots("sentryexplosion(Clone)").Length;
 		Engine.Collide(shot, hit, new Vector3(1, 2, -100));
 		Engine.Frame();
@@ -257,11 +257,11 @@ public class WeaponsTests
 		GameObject sentry = GameObject.Find("sentrygun"), smoke = GameObject.Find("sentrygun/smoke");
 		sentry.SendMessage("ApplyDamage", 60f);
 		Engine.Run(1);
-		Assert.Equal(0, sentry.rigidbody.force.y);
+		Assert.Equal(0, sentry.rigidbody.velocity.y);
 		sentry.SendMessage("ApplyDamage", 60f);
 		sentry.SendMessage("ApplyDamage", 60f);
 		Engine.Run(1);
-		Assert.Equal(2000, sentry.rigidbody.force.y);
+		Assert.Equal(2000 * Engine.FrameTime, sentry.rigidbody.velocity.y, 3);
 		Assert.Equal(0.585f, sentry.renderer.material.color.r);
 		Assert.True(sentry.GetComponent<RotateObject>().enabled);
 		Assert.True(sentry.audio.isPlaying);

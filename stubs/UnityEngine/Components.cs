@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): the built-in components. Drawing, sound output and physics are plain.
+// Stand-in for the Unity engine (not Unity's code): the built-in components. Drawing and sound output are plain; Engine moves the bodies and reports contacts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,9 +107,8 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public RigidbodyConstraints constraints;
 		public bool freezeRotation;
-		public Vector3 force;
-		// Not simulated: the force is kept for whoever wants to read it.
-		public void AddForce(Vector3 f) { force += f; }
+		// ForceMode.Force on a mass of 1: the force over one physics step.
+		public void AddForce(Vector3 f) { velocity += f * Engine.FrameTime; }
 	}
 
 	public struct ContactPoint { public Vector3 point, normal; }
@@ -124,7 +123,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static void IgnoreCollision(Collider a, Collider b) { }
+		public static void IgnoreCollision(Collider a, Collider b) { Engine.ignored.Add((a, b)); }
 		// Not simulated: a line meets nothing.
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 	}

@@ -45,6 +45,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); doomed.Clear(); coroutines.Clear(); invokes.Clear();
+			touching.Clear(); ignored.Clear();
 			nextLevel = null; frame = 0; Time.time = 0; Random.rng = new System.Random(1);
 			Input.held = Input.down = Input.up = false; Input.keys.Clear(); Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 			Application.internetReachability = NetworkReachability.NotReachable; Application.quit = false; Application.loadedLevelName = null;
@@ -86,12 +87,60 @@ namespace UnityEngine
 			if (b) Send(b, "OnCollisionEnter", new Collision { gameObject = a, contacts = new[] { new ContactPoint { point = point } } }, true, false);
 		}
 
+		// ---- physics, plainly: bodies move by their velocity; boxes that begin to overlap meet, trigger pairs that part leave ----
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+		static void Simulate()
+		{
+			var boxes = new List<(Collider c, bool body, Vector3 min, Vector3 max)>();
+			foreach (GameObject g in Live().ToList())
+			{
+				Rigidbody r = g.rigidbody;
+				Collider c = g.collider;
+				Vector3 step = Vector3.zero;
+				if (r != null)
+				{
+					RigidbodyConstraints f = r.constraints;
+					step = new Vector3((f & RigidbodyConstraints.FreezePositionX) != 0 ? 0 : r.velocity.x, (f & RigidbodyConstraints.FreezePositionY) != 0 ? 0 : r.velocity.y,
+						(f & RigidbodyConstraints.FreezePositionZ) != 0 ? 0 : r.velocity.z) * FrameTime;
+					g.transform.position += step;
+				}
+				if (c == null || !c.enabled) continue;
+				Vector3 p = g.transform.position, s = g.transform.lossyScale, half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f;
+				// A moving body's box covers the way it moved in this step.
+				boxes.Add((c, r != null, new Vector3(Math.Min(p.x, p.x - step.x), Math.Min(p.y, p.y - step.y), Math.Min(p.z, p.z - step.z)) - half,
+					new Vector3(Math.Max(p.x, p.x - step.x), Math.Max(p.y, p.y - step.y), Math.Max(p.z, p.z - step.z)) + half));
+			}
+			var now = new HashSet<(Collider, Collider)>();
+			var met = new List<(Collider a, Collider b, Vector3 point)>();
+			for (int i = 0; i < boxes.Count; i++)
+				for (int j = i + 1; j < boxes.Count; j++)
+				{
+					var a = boxes[i]; var b = boxes[j];
+					if (!a.body && !b.body || ignored.Contains((a.c, b.c)) || ignored.Contains((b.c, a.c))) continue;
+					if (a.min.x >= b.max.x || b.min.x >= a.max.x || a.min.y >= b.max.y || b.min.y >= a.max.y || a.min.z >= b.max.z || b.min.z >= a.max.z) continue;
+					now.Add((a.c, b.c));
+					if (!touching.Contains((a.c, b.c)) && !touching.Contains((b.c, a.c)))
+						met.Add((a.c, b.c, (new Vector3(Math.Max(a.min.x, b.min.x), Math.Max(a.min.y, b.min.y), Math.Max(a.min.z, b.min.z)) +
+							new Vector3(Math.Min(a.max.x, b.max.x), Math.Min(a.max.y, b.max.y), Math.Min(a.max.z, b.max.z))) * 0.5f));
+				}
+			var live = new HashSet<Collider>(boxes.Select(x => x.c));
+			var parted = touching.Where(p => (p.Item1.isTrigger || p.Item2.isTrigger) && live.Contains(p.Item1) && live.Contains(p.Item2) && !now.Contains(p)).ToList();
+			touching = now;
+			ignored.RemoveWhere(p => !p.Item1 || !p.Item2);
+			foreach (var m in met)
+				if (m.a.isTrigger || m.b.isTrigger) Trigger(m.a.gameObject, m.b.gameObject, true);
+				else Collide(m.a.gameObject, m.b.gameObject, m.point);
+			foreach (var p in parted) Trigger(p.Item1.gameObject, p.Item2.gameObject, false);
+		}
+
 		// ---- the player loop ----
 		public static void Frame()
 		{
 			foreach (MonoBehaviour b in Behaviours().Where(b => b.on && !b.started).ToList())
 				if (b.on && !b.started) { b.started = true; if (Call(b, "Start", null, false) is IEnumerator e) StartCoroutine(b, e, "Start"); }
 			ForEach("FixedUpdate");
+			Simulate();
 			ForEach("Update");
 			foreach (Pending p in invokes.Where(p => p.at <= Time.time + 1e-4f).ToList())
 			{
