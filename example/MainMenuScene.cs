@@ -10,6 +10,7 @@ public static partial class Scenes
 	{
 		MainMenuUI ui = Obj("MainMenuUI").AddComponent<MainMenuUI>();
 		ui.camMain = Cam("Main Camera", "MainCamera", -1);
+		ui.camMain.transform.position = new Vector3(0, 0, -10);
 		ui.camSelection = Cam("SelectionCamera");
 		ui.camStore = Cam("StoreCamera", "Untagged", 1);
 		ui.camStore.transform.position = new Vector3(100, -2.75f, -10);
@@ -116,7 +117,7 @@ public static partial class Scenes
 		Label("title", ui.goInAppPopup); Label("msg", ui.goInAppPopup);
 		Label("lbl", btn("btnOk", ui.goInAppPopup, shop), "OK").transform.parent.localPosition = new Vector3(0.2f, -1, 0);
 		Label("lbl", btn("btnCancel", ui.goInAppPopup, shop), "Cancel").transform.parent.localPosition = new Vector3(-0.2f, -1, 0);
-		ui.goCreditPopup = Obj("CreditPopup", popup, -30);
+		ui.goCreditPopup = Quad("CreditPopup", popup, -30);
 		btn("btnCreditClose", ui.goCreditPopup, all);
 		ui.goStatsPopup = Obj("StatsPopup", popup, -30);
 		ui.statTitles = Label("lbl_Titles", ui.goStatsPopup); ui.statValues = Label("lbl_Values", ui.goStatsPopup);

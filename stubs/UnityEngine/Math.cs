@@ -81,7 +81,7 @@ namespace UnityEngine
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
 		}
-		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return Math.Abs(a - 360) < 1e-3f ? 0 : a; }
+		static float Wrap(float a) { a %= 360; if (a <= 0) a += 360; return Math.Abs(a - 360) < 1e-3f ? 0 : a; }
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
