@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity's code): the player loop, and the host's side (scenes, prefabs, frames, taps, contacts).
+// Stand-in for the Unity engine (not Unity's code): the player loop with its plain physics, and the host's side (scenes, prefabs, frames, taps, contacts).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace UnityEngine
 			Frame();
 			return lands;
 		}
-		// What the physics would report: the two objects meet.
+		// The two objects meet: the physics reports it, and a test may deliver it by hand.
 		public static void Trigger(GameObject a, GameObject b, bool enter)
 		{
 			string m = enter ? "OnTriggerEnter" : "OnTriggerExit";
