@@ -54,7 +54,7 @@ public static partial class Scenes
 
 		// The game-play UI on its camera: the camera button, the fire buttons, life and ammo.
 		GameObject gui = Cam("camGUI", "Untagged", 2).gameObject;
-		// Away from the road, where the sentry's shots fly back to the world's origin.
+		// Away from the road, out of the way of the shots that fly along it.
 		gui.transform.position = new Vector3(0, 1000, 0);
 		Material glowOn = new Material("glow_on"), glowOff = new Material("glow_off");
 		Smoothfollow follow = main.gameObject.AddComponent<Smoothfollow>();

@@ -1,6 +1,7 @@
 // The weapons' part of the GamePlay scene: the obstacles' container tagged
 // (the truck's projectiles read the tag off the root of what they hit), and a sentry gun beside the road with its
-// shoot_point, its bullet launcher, and what it takes to be destroyed. A rocket launcher's rocket is a prefab beside it:
+// shoot_point, its bullet launcher, and what it takes to be destroyed. It stands behind the truck's start, since its shots fly
+// along -z as the truck drives and chase it. A rocket launcher's rocket is a prefab beside it:
 // on the same sentry its rockets would leave the shoot_point with the bullets and hit them.
 using UnityEngine;
 
@@ -27,7 +28,7 @@ public static partial class Scenes
 		view.transform.parent = rocket.transform;
 		Engine.RegisterPrefab("prefabs/weapons/sentryrocket", rocket);
 
-		GameObject sentry = Quad("sentrygun", null, -12, 0, -600);
+		GameObject sentry = Quad("sentrygun", null, -12, 0, 40);
 		sentry.transform.rotation = Quaternion.Euler(0, 180, 0);
 		sentry.AddComponent<BoxCollider>();
 		sentry.AddComponent<SentryGun>();

@@ -43,6 +43,15 @@ public class GamePlayTests
 		PlayerPrefs.SetInt("totalcash", 1000);
 		Play.Tap("btnOkStartMessage");
 		Play.Tap("btnGo");
+		// The sentry's shots chase the truck from behind its start and explode on it in the first seconds.
+		bool blast = false;
+		for (int f = 0; f < 150 && !blast; f++)
+		{
+			Engine.Frame();
+			Vector3 truck = GameObject.Find("playertruck").transform.position;
+			blast = Engine.Live().Any(g => g.name == "sentryexplosion(Clone)" && Vector3.Distance(g.transform.position, truck) < 5);
+		}
+		Assert.True(blast, "no sentry shot reached the truck");
 		for (int s = 0; s < 120 && !carscript.isGameOver; s++) Engine.Run(1);
 		Assert.Equal("0", Play.Text("lblLife"));
 		Assert.True(PlayerPrefs.GetFloat("longestfight") > 0);
