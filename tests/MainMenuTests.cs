@@ -1,5 +1,6 @@
 // The main menu's jobs (issue 3), each by taps in the example's MainMenu scene, and the rules they rest on.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using P31.Ads;
@@ -224,10 +225,11 @@ public class MainMenuTests
 		Assert.Empty(Debug.errors);
 	}
 
+	// Offline, the harmless mistake; online, a failed login (the test's own call), then signed in and shared.
 	[Theory]
-	[InlineData("btnTwitter", "Twitter login failed")]
-	[InlineData("btnFacebook", "Facebook login failed")]
-	public void SocialButtonsAnswerOfflineAndNotSignedIn(string button, string failed)
+	[InlineData("btnTwitter", "Twitter login failed", "Message has been\n\n posted successfully")]
+	[InlineData("btnFacebook", "Facebook login failed", null)]
+	public void SocialButtonsSignInAndShareOnline(string button, string failed, string posted)
 	{
 		Menu();
 		Play.Tap(button);
@@ -235,12 +237,25 @@ public class MainMenuTests
 		Play.Tap("btnSocialOk");
 		Assert.Equal(-100, X("SocialPopup"), 2);
 		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+		TwitterAndroid.testLoginFails = FacebookAndroid.testLoginFails = true;
 		Play.Tap(button);
 		Assert.Equal(failed, Play.Text("SocialPopup/msg"));
 		Assert.Equal(0, X("SocialPopup"), 2);
 		Play.Tap("btnSocialOk");
 		Assert.Equal(-100, X("SocialPopup"), 2);
 		Assert.True(GameObject.Find("btnBeginner").collider.enabled);
+		TwitterAndroid.testLoginFails = FacebookAndroid.testLoginFails = false;
+		List<object> shared = new List<object>();
+		TwitterManager.requestDidFinishEvent += shared.Add;
+		FacebookManager.shareDialogSucceededEvent += shared.Add;
+		Play.Tap(button);
+		Assert.Single(shared);
+		Assert.True(TwitterAndroid.isLoggedIn() || FacebookAndroid.isSessionValid());
+		if (posted != null)
+		{
+			Assert.Equal(posted, Play.Text("SocialPopup/msg"));
+			Assert.Equal(0, X("SocialPopup"), 2);
+		}
 		Assert.Empty(Debug.errors);
 	}
 
