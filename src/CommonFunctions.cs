@@ -152,7 +152,8 @@ public class CommonFunctions : MonoBehaviour {
 	}
 	
 	public static void getPlayerData(){
-		for(int i=0;i<totalPlayerTrucks-1;i++){
+		for(int i=0;i<totalPlayerTrucks;i++){
+			if(!PlayerPrefs.HasKey("playertruck_"+i+"locked")) continue;
 			gameDictionary.Remove("playertruck_"+i+"locked");
 			gameDictionary.Add("playertruck_"+i+"locked",PlayerPrefs.GetString("playertruck_"+i+"locked"));
 		}
@@ -173,7 +174,7 @@ public class CommonFunctions : MonoBehaviour {
     }
 	
 	public static void savePlayerData(){
-		for(int i=0;i<totalPlayerTrucks-1;i++){
+		for(int i=0;i<totalPlayerTrucks;i++){
 			PlayerPrefs.SetString("playertruck_"+i+"locked",gameDictionary["playertruck_"+i+"locked"]);
 		}
 	}
@@ -235,8 +236,8 @@ public class CommonFunctions : MonoBehaviour {
 			{
 				if(FullScreenAdsType[adPlace]=="leadbolt")
 				{			
-					AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-					AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+					using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+					using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				
 					using(AndroidJavaObject XWrapper = new AndroidJavaObject("com.unity3d.wrapper.i.IWrapper", jo)) 
 					{						
@@ -281,8 +282,10 @@ public class CommonFunctions : MonoBehaviour {
 		{
             using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) 
 			{
-				AndroidJavaClass cls_OpenFeintFacade = new AndroidJavaClass ("com.alnotor.trucksvsarmy.OpenFeintFacade");
-				cls_OpenFeintFacade.CallStatic("StartAirPushAds");
+				using (AndroidJavaClass cls_OpenFeintFacade = new AndroidJavaClass ("com.alnotor.trucksvsarmy.OpenFeintFacade"))
+				{
+					cls_OpenFeintFacade.CallStatic("StartAirPushAds");
+				}
             }
         }
 	}

@@ -30,7 +30,7 @@ public class RocketLauncher : MonoBehaviour {
             Rigidbody instantiatedProjectile = Instantiate(projectile, new Vector3(trSpawnPoint.position.x,trSpawnPoint.position.y,trSpawnPoint.position.z+0.1f), trSpawnPoint.rotation)  as Rigidbody; 
 
             // Give the projectile speed 
-            instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(transform.position.x,0,transform.position.z));
+            instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0,0,initialSpeed));
         
             // splay sound when shoot
             trSpawnPoint.audio.Play();

@@ -15,7 +15,7 @@ public class WallSmoothfollow : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate ()
 	{
-		// The wall is kept 300 units behind the truck on z. Its y is set from its own x.
-		trWall.position = new Vector3(trWall.position.x, trWall.position.x,mycontroller.position.z-300);
+		// The wall is kept 300 units behind the truck on z, at its own x and y.
+		trWall.position = new Vector3(trWall.position.x, trWall.position.y,mycontroller.position.z-300);
 	}
 }

@@ -265,9 +265,7 @@ public class carscript : MonoBehaviour {
 			return;
 		}
 		
-		// Each frame's distance is cast to int before it is added, so a frame that moves less than
-		// 1 unit adds nothing to runDistance.
-		runDistance+=(int)Vector3.Distance(transform.position,lastPosition);
+		runDistance+=Vector3.Distance(transform.position,lastPosition);
 		lastPosition=transform.position;
 		if (carInitialSpeed>10)
 		carTransform.position=new Vector3(carTransform.position.x,Random.Range(0,0.05f),carTransform.position.z);

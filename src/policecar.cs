@@ -37,6 +37,7 @@ void OnEnable()
     actualRotation=gameObject.transform.rotation;
     actualPosition=gameObject.transform.position;
     ObjectDetonated=false;
+    enemyExp=null;
     if(changeColorAfterCrash && transform.renderer)
     {
     actualColor=transform.renderer.material.GetColor("_Color");

@@ -343,8 +343,10 @@ public class GamePlayTests
 		police.transform.position = barrel.transform.position = new Vector3(0, 0, Cam.z - 200);
 		police.SetActiveRecursively(true);
 		barrel.SetActiveRecursively(true);
+		GameObject.Find("wall").transform.position = new Vector3(0, 5, 0);
 		Engine.Run(1);
 		Assert.Equal(car.transform.position.z - 300, GameObject.Find("wall").transform.position.z, 1);
+		Assert.Equal(5, GameObject.Find("wall").transform.position.y);
 		Assert.InRange(GameObject.Find("playertruck/body").transform.localPosition.z, 0.36f, 0.4f);
 		Assert.Equal(new Vector3(-3, 0, police.transform.position.z + 60), barrel.transform.position);
 		Assert.Equal(180, barrel.transform.Find("drum").eulerAngles.z, 1);

@@ -109,7 +109,8 @@ public class WeaponsTests
 		Assert.Equal(RigidbodyConstraints.None, car.rigidbody.constraints);
 		Assert.Equal(4000 * Engine.FrameTime, car.rigidbody.velocity.y, 3);
 		Assert.Equal(0.22f, car.renderer.material.color.r);
-		Assert.NotNull(GameObject.Find("smallexplosion"));
+		GameObject blast = GameObject.Find("smallexplosion");
+		Assert.NotNull(blast);
 		Engine.Trigger(car, bullet, true);
 		Engine.Run(0.3f);
 		Assert.Equal(1, Destroyed);
@@ -119,6 +120,9 @@ public class WeaponsTests
 		Assert.False(car.GetComponent<RotateObject>().enabled);
 		Assert.Equal(1, car.renderer.material.color.r);
 		Assert.Equal(RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePosition, car.rigidbody.constraints);
+		blast.transform.position = Vector3.one;
+		Engine.Frame();
+		Assert.Equal(Vector3.one, blast.transform.position);
 		Assert.Empty(Debug.errors);
 	}
 
@@ -228,6 +232,9 @@ public class WeaponsTests
 		int shots = Shots("sentrybullet(Clone)").Length;
 		Engine.Run(1);
 		Assert.True(Shots("sentrybullet(Clone)").Length < shots);
+		guns.ammoCount = 1;
+		sentry.SendMessage("Fire");
+		Assert.True(Vector3.Distance(sentry.transform.forward * guns.initialSpeed, Shots("sentrybullet(Clone)").Single().rigidbody.velocity) < 0.001f);
 		Assert.Empty(Debug.errors);
 	}
 
