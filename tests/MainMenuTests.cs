@@ -1,4 +1,4 @@
-// The main menu's jobs (issue 3), each by taps in the example's MainMenu scene, and the rules they rest on.
+// The main menu, each part by taps in the example's MainMenu scene, and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

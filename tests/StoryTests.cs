@@ -1,4 +1,4 @@
-// Issue 7: the intro, the splash, the story and the small stand-alone scripts.
+// The intro, the splash, the story and the small stand-alone scripts.
 using System;
 using System.IO;
 using System.Linq;

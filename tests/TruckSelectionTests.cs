@@ -1,4 +1,4 @@
-// Issue 4: the truck selection, opened as the main menu's level buttons open it.
+// The truck selection, opened as the main menu's level buttons open it.
 using System.IO;
 using System.Linq;
 using UnityEngine;
