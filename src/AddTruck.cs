@@ -1,10 +1,10 @@
 using UnityEngine;
 
 public class AddTruck : MonoBehaviour {
-	private GameObject playerTruck = default(GameObject);
-	private string carname = default(string);
-	private string truckName = default(string);
-	private int TruckNo = default(int);
+	private GameObject playerTruck;
+	private string carname;
+	private string truckName;
+	private int TruckNo;
 	
 	
 	// Use this for initialization

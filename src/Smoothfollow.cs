@@ -27,7 +27,7 @@ public class Smoothfollow : MonoBehaviour {
         camYPos = 7.0f;
        
         // The truck must be named "playertruck" in the scene or Start fails.
-        mycontroller = (Transform)GameObject.Find("playertruck").transform;
+        mycontroller = GameObject.Find("playertruck").transform;
 
         //Attach Event Handlers
         camColliders.TouchDown += new ObserverColliderTouchEventHandler(processButtonsDown);

@@ -430,13 +430,13 @@ public class carscript : MonoBehaviour {
 		if (isGameOver||blnPause)return;
 		
 		// The wheels turn a fixed 50 degrees per physics step, whatever the current speed.
-		goWheelFL.transform.Rotate(-Vector3.forward*(float)fWheelSpeed);
-		goWheelFR.transform.Rotate(-Vector3.forward*(float)fWheelSpeed);
-		goWheelRL.transform.Rotate(-Vector3.forward*(float)fWheelSpeed);
-		goWheelRR.transform.Rotate(-Vector3.forward*(float)fWheelSpeed);
+		goWheelFL.transform.Rotate(-Vector3.forward*fWheelSpeed);
+		goWheelFR.transform.Rotate(-Vector3.forward*fWheelSpeed);
+		goWheelRL.transform.Rotate(-Vector3.forward*fWheelSpeed);
+		goWheelRR.transform.Rotate(-Vector3.forward*fWheelSpeed);
 		// Speed is in units per second and is scaled by the frame time. The truck moves along its
 		// local -z, which is its forward direction.
-		translation=Time.deltaTime*(float)carInitialSpeed;
+		translation=Time.deltaTime*carInitialSpeed;
 		carTransform.Translate(0, 0, -translation);
 		
 	}

@@ -34,7 +34,7 @@ void OnDisable()
 {
     // Turns off a follow camera on the projectile so it does not stay active after the projectile
     // is pooled.
-    if(transform.FindChild("Camera") as Transform)
+    if(transform.FindChild("Camera"))
     {
         transform.FindChild("Camera").camera.enabled=false;
     }
