@@ -57,7 +57,7 @@ public class AdjascentObject : MonoBehaviour
 		if(explosion)
 		{
 			// spawn explosion from the pool at the desired position
-			GameObject tempExplosion=smallExpPool.SpawnRandom(this.transform.position,this.transform.rotation);
+			smallExpPool.SpawnRandom(this.transform.position,this.transform.rotation);
 		}
 		
 		// The grey tint marks the object as hit. ResetObject restores the saved colour.

@@ -59,8 +59,7 @@ public class ChangeRoadEnv : MonoBehaviour {
 	void OnTriggerEnter(Collider collision)
 	{
 		Transform transPlayer=collision.gameObject.transform;
-		
-		string colTagName=collision.gameObject.tag;
+
 		if(transPlayer.name=="playertruck" && this.gameObject.tag=="tagBridgeStart"){
 			// Only the first word is used, so a material named "snowground (Instance)" still
 			// matches "snowground".

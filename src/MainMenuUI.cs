@@ -209,18 +209,14 @@ public class MainMenuUI : MonoBehaviour
 	
 	void disp(SelectionGroup sg, bool blnNext)
 	{
-		int g = sg.tChildren.Length-sg.curIndex-1;
-
 		if (blnNext == true&&sg.curIndex!=0){
 			
 				sg.curIndex--;//Decrease numbers. Increase positions.
-				g++;
 		}
 		else if (blnNext == false&&sg.curIndex!=sg.lerpPos.Length-1){
 			
 
 				sg.curIndex++;
-				g--;
 		}		
 	}
 	
@@ -1122,8 +1118,6 @@ public class MainMenuUI : MonoBehaviour
 		
 	public void processButtonsDown(ObserverTouch source)
 	{
-		string s = source.TouchCollider.name;
-		
 		if (source.TouchCollider.tag =="tagBtnColorChange"){
 			source.TouchCollider.transform.GetChild(0).renderer.material = matBtnBlack;
 		}

@@ -185,6 +185,5 @@ public class Shoot : MonoBehaviour {
     public void processButtonsUp(ObserverTouch source)
     {
         source.TouchCollider.renderer.material = matGlowOff;
-        string button = source.TouchCollider.name;
     }
 }

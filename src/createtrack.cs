@@ -321,7 +321,7 @@ private void AddEnemy()
 {
     if(carscript.blnPause || carscript.isGameOver)
     { return; }
-    GameObject goTraffic = enemiesPool.SpawnRandom(new Vector3(0, 0,Camera.mainCamera.transform.position.z-AddObstaclesDist), Quaternion.identity);
+    enemiesPool.SpawnRandom(new Vector3(0, 0,Camera.mainCamera.transform.position.z-AddObstaclesDist), Quaternion.identity);
 }
 
 GameObject goPower;
@@ -370,7 +370,7 @@ private void AddPointsCollectibles()
     { return; }
     if(carscript.isStartingScenario)
     { return; }
-    GameObject go = cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary,roadBoundary), 0,Camera.mainCamera.transform.position.z-AddPointsCollectDist), Quaternion.identity, true);
+    cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary,roadBoundary), 0,Camera.mainCamera.transform.position.z-AddPointsCollectDist), Quaternion.identity, true);
 }
 
 private void AddObstacles()
@@ -385,7 +385,7 @@ private void AddObstacles()
     }
     else
     {
-        GameObject go = obstPool.SpawnRandom(new Vector3(0, 0,Camera.mainCamera.transform.position.z-AddObstaclesDist), Quaternion.identity);
+        obstPool.SpawnRandom(new Vector3(0, 0,Camera.mainCamera.transform.position.z-AddObstaclesDist), Quaternion.identity);
         countObstacles++;
     }
 }

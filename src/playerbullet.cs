@@ -80,7 +80,7 @@ void OnCollisionEnter (Collision collision)
     if(collision.gameObject.transform.root.tag!="tagObstacles")
     {
         Vector3 hitPos=collision.contacts[0].point;
-        GameObject smallExp=smallExpPool.SpawnRandom(hitPos,Quaternion.identity);
+        smallExpPool.SpawnRandom(hitPos,Quaternion.identity);
         Kill();
     }
 }
