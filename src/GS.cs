@@ -12,19 +12,18 @@ public class GS{
 	
 	public static Rect getBoundingRect( Transform obj,Camera cam, Rect buffer ) {
 		
-		// Holds the bounds center; the eight corners are center plus or minus extents on each
-		// axis.
-		Vector3 size 	= obj.renderer.bounds.center;
+		// The eight corners are the center plus or minus extents on each axis.
+		Vector3 center 	= obj.renderer.bounds.center;
 		Vector3 extents = obj.renderer.bounds.extents;
 		
-        pos[0] = new Vector3( size.x - extents.x, size.y - extents.y, size.z - extents.z);
-        pos[1] = new Vector3( size.x - extents.x, size.y - extents.y, size.z + extents.z);
-        pos[2] = new Vector3( size.x - extents.x, size.y + extents.y, size.z - extents.z);
-        pos[3] = new Vector3( size.x - extents.x, size.y + extents.y, size.z + extents.z);
-        pos[4] = new Vector3( size.x + extents.x, size.y - extents.y, size.z - extents.z);
-        pos[5] = new Vector3( size.x + extents.x, size.y - extents.y, size.z + extents.z);
-        pos[6] = new Vector3( size.x + extents.x, size.y + extents.y, size.z - extents.z);
-        pos[7] = new Vector3( size.x + extents.x, size.y + extents.y, size.z + extents.z);
+        pos[0] = new Vector3( center.x - extents.x, center.y - extents.y, center.z - extents.z);
+        pos[1] = new Vector3( center.x - extents.x, center.y - extents.y, center.z + extents.z);
+        pos[2] = new Vector3( center.x - extents.x, center.y + extents.y, center.z - extents.z);
+        pos[3] = new Vector3( center.x - extents.x, center.y + extents.y, center.z + extents.z);
+        pos[4] = new Vector3( center.x + extents.x, center.y - extents.y, center.z - extents.z);
+        pos[5] = new Vector3( center.x + extents.x, center.y - extents.y, center.z + extents.z);
+        pos[6] = new Vector3( center.x + extents.x, center.y + extents.y, center.z - extents.z);
+        pos[7] = new Vector3( center.x + extents.x, center.y + extents.y, center.z + extents.z);
 		
 		for (int i = 0; i < points.Length; i++) {
 			points[i] = cam.WorldToScreenPoint(pos[i]);

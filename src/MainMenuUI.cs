@@ -156,23 +156,23 @@ public class MainMenuUI : MonoBehaviour
 	
 	//Move camera by touch or drag.
 	void ScrollCamStore(Camera camHelp,ref Rect rectCamHelp, ref Vector3 vTop, ref Vector3 vBtm){
-		Vector3 ctempladder;
+		Vector3 camPos;
 		if (rectCamHelp.Contains(posTchDown)){//Can use Input.GetMouseButton also.
-			ctempladder = camHelp.transform.position;
+			camPos = camHelp.transform.position;
 			tchYDelta =(posTchDown.y - (mPrevY==mPosInvalid ? posTchDown.y:mPrevY));
 			tchMoveSpeed  =  ((tchYDelta)/Screen.height)*10;
-			ctempladder.y += tchMoveSpeed;
+			camPos.y += tchMoveSpeed;
 			
 			
 			
-			camHelp.transform.position = ctempladder;
+			camHelp.transform.position = camPos;
 			
 			mPrevY = posTchDown.y;
 		}
 		else{
-			ctempladder = camHelp.transform.position;
+			camPos = camHelp.transform.position;
 			if (mPrevY != mPosInvalid){
-				tchMoveSpeed  =ctempladder.y + ((tchYDelta)*Time.deltaTime*5f)*10;
+				tchMoveSpeed  =camPos.y + ((tchYDelta)*Time.deltaTime*5f)*10;
 				if (tchMoveSpeed > vTop.y){ //Check bounds.
 					tchMoveSpeed = vTop.y;
 				}
@@ -181,9 +181,9 @@ public class MainMenuUI : MonoBehaviour
 				}
 				mPrevY = mPosInvalid;
 			}
-			if (Mathf.Abs(ctempladder.y-tchMoveSpeed)>0.0001f){
-				ctempladder.y = Mathf.Lerp(ctempladder.y,tchMoveSpeed,Time.deltaTime*1f);
-				camHelp.transform.position = ctempladder;
+			if (Mathf.Abs(camPos.y-tchMoveSpeed)>0.0001f){
+				camPos.y = Mathf.Lerp(camPos.y,tchMoveSpeed,Time.deltaTime*1f);
+				camHelp.transform.position = camPos;
 			}
 			
 			
@@ -902,21 +902,21 @@ public class MainMenuUI : MonoBehaviour
 		}
 	}
 	
-	void EnableCollider( bool isDisable)
+	void EnableCollider( bool isEnable)
 	{
 		foreach (ObserverCollider ck in storeColliders)
 		{
 			if (ck.name == "btnOk" || ck.name == "btnCancel" || ck.name == "btnSocialOk" || ck.name == "btnSocialCancel"){continue;}
-			ck.transform.collider.enabled = isDisable;
+			ck.transform.collider.enabled = isEnable;
 		}
 	}
 	
-	void EnableAllCollider( bool isDisable)
+	void EnableAllCollider( bool isEnable)
 	{
 		foreach (ObserverCollider ck in allColliders)
 		{
 			if (ck.name == "btnStatsClose" || ck.name == "btnCreditClose" || ck.name == "btnOkStartMessage" || ck.name == "btnSocialOk"){continue;}
-			ck.transform.collider.enabled = isDisable;
+			ck.transform.collider.enabled = isEnable;
 		}
 	}
 	
@@ -971,7 +971,7 @@ public class MainMenuUI : MonoBehaviour
 			camSelection.enabled = true;
 			
 			
-			level_0 = MenuLevel.MainMenu;
+			menuLevel = MenuLevel.MainMenu;
 			if (blnSound){
 				trSound.gameObject.active=true;
 				trSoundMute.gameObject.active = false;
@@ -986,7 +986,7 @@ public class MainMenuUI : MonoBehaviour
 				PlayerPrefs.SetInt("totalcash",InitialCashValue);
 			}
 		}
-		else if (level_0 == MenuLevel.Store){
+		else if (menuLevel == MenuLevel.Store){
 			switch (s){
 				case "btn1":
 				OpenInAppPopup(1000);
@@ -1440,7 +1440,7 @@ public class MainMenuUI : MonoBehaviour
 	
 	void SetStore()
 	{
-		level_0 = MenuLevel.Store;
+		menuLevel = MenuLevel.Store;
 		
 		goMainMenu.SetActiveRecursively(false);
 		goStore.SetActiveRecursively(true);
@@ -1489,7 +1489,7 @@ public class MainMenuUI : MonoBehaviour
 		
 	}
 	
-	public static MenuLevel level_0;
+	public static MenuLevel menuLevel;
 	public static StoreLevel storelevel;
 	GameObject goMainMenu;
 	public Transform[] trStoreUI;

@@ -28,9 +28,9 @@ public class SentryGun : MonoBehaviour {
             return; 
  
         // Calculate where to point to. 
-        Vector3 relativePos = target.position;
+        Vector3 targetPos = target.position;
         // Up is fixed to world up so the turret does not roll while turning.
-        Quaternion lookAtRotation = Quaternion.LookRotation(relativePos - transform.position, Vector3.up); 
+        Quaternion lookAtRotation = Quaternion.LookRotation(targetPos - transform.position, Vector3.up); 
 	
         // And slowly turn there. Different slerps have a different speed. 
         transform.rotation = Quaternion.Slerp(transform.rotation, lookAtRotation, Time.deltaTime * 2); 

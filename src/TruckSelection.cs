@@ -31,9 +31,9 @@ public class TruckSelection : MonoBehaviour
 	private Color disableColor = new Color(0.195f,0.195f,0.195f);
 	/// <summary>
 	/// Position of the shown truck within its level, 1 to 3; cntTruck moves in step with it, so
-	/// level start + tempCnt - 1 == cntTruck.
+	/// level start + levelTruckNo - 1 == cntTruck.
 	/// </summary>
-	private int tempCnt = 1;
+	private int levelTruckNo = 1;
 	
 	// selected truck infos
 	// texts
@@ -508,18 +508,18 @@ public class TruckSelection : MonoBehaviour
 			// next button functionality
 			case "btnNext":
 				// At the last truck of the level, Next does nothing, not even the click sound.
-				if(tempCnt == 3) return;
+				if(levelTruckNo == 3) return;
 				
 				arrSounds[(int)sounds.buttonclick].Play();
 				source.TouchCollider.renderer.material = matGlowOff;
-				if(tempCnt >=0 && tempCnt<3)
+				if(levelTruckNo >=0 && levelTruckNo<3)
 				{
 					// Moved back up above the view so the next show drops it from y 35 to -18
 					// again.
 					trTrucks[cntTruck].position = new Vector3(0f,35f,70f);
 					trTrucks[cntTruck].gameObject.SetActiveRecursively(false);
 					cntTruck++;
-					tempCnt++;
+					levelTruckNo++;
 					trTrucks[cntTruck].gameObject.SetActiveRecursively(true);
 					iTween.MoveTo(
 						trTrucks[cntTruck].gameObject,
@@ -530,7 +530,7 @@ public class TruckSelection : MonoBehaviour
 					// set next/previous color according to index
 					trPreviousbtn.renderer.material.SetColor("_TintColor", normalColor);
 					trPreviousbtn.GetChild(0).renderer.material = matGlowOff; 
-					if(tempCnt == 3)
+					if(levelTruckNo == 3)
 					{
 						trNextbtn.renderer.material.SetColor("_TintColor", disableColor);
 						trNextbtn.GetChild(0).renderer.material = matGlowOn;
@@ -541,17 +541,17 @@ public class TruckSelection : MonoBehaviour
 			// Previous button functionality
 			case "btnPrev":
 				// At the first truck of the level, Prev does nothing.
-				if(tempCnt == 1) return;
+				if(levelTruckNo == 1) return;
 				
 				arrSounds[(int)sounds.buttonclick].Play();
 				source.TouchCollider.renderer.material = matGlowOff;
 				trNextbtn.renderer.material.SetColor("_TintColor", normalColor);
-				if(tempCnt >1)
+				if(levelTruckNo >1)
 				{
 					trTrucks[cntTruck].position = new Vector3(0f,35f,70f);
 					trTrucks[cntTruck].gameObject.SetActiveRecursively(false);
 					cntTruck--;
-					tempCnt--;
+					levelTruckNo--;
 					trTrucks[cntTruck].gameObject.SetActiveRecursively(true);
 					iTween.MoveTo(
 						trTrucks[cntTruck].gameObject,
@@ -562,7 +562,7 @@ public class TruckSelection : MonoBehaviour
 					// set next/previous color according to index
 					trNextbtn.renderer.material.SetColor("_TintColor", normalColor);
 					trNextbtn.GetChild(0).renderer.material = matGlowOff;
-					if(tempCnt == 1)
+					if(levelTruckNo == 1)
 					{
 						trPreviousbtn.renderer.material.SetColor("_TintColor", disableColor);
 						trPreviousbtn.GetChild(0).renderer.material = matGlowOn;

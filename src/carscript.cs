@@ -497,9 +497,9 @@ public class carscript : MonoBehaviour {
 		if (cntPlayerLife<=0){
 			// Scales the run distance into the value kept as the longest run. For example, a
 			// runDistance of 10000 gives about 5.4. Only a larger value replaces the stored one.
-			float time = runDistance*5.399568e-4f;
-			if (PlayerPrefs.GetFloat("longestfight")<time){
-				PlayerPrefs.SetFloat("longestfight",time);
+			float fightLength = runDistance*5.399568e-4f;
+			if (PlayerPrefs.GetFloat("longestfight")<fightLength){
+				PlayerPrefs.SetFloat("longestfight",fightLength);
 			}
 			StartCoroutine(DetonatePlayer());
 			// Cash is saved and isGameOver is set after the explosion coroutine starts. From then
@@ -537,10 +537,10 @@ public class carscript : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider collision){
 		if (isGameOver)return;
-		string str0,str1;
-		str0=collision.gameObject.name;
-		str1=collision.gameObject.tag;
-		switch (str0){
+		string colName,colTag;
+		colName=collision.gameObject.name;
+		colTag=collision.gameObject.tag;
+		switch (colName){
 		case "startInstance":
 			createtrack.blnStopEnemy=false;
 			break;
@@ -558,13 +558,13 @@ public class carscript : MonoBehaviour {
 		}
 		// Only the tag decides the pickup type. The name is used only to choose which power or
 		// ammo it is.
-		if (str1=="tagCash"){
+		if (colTag=="tagCash"){
 			collision.gameObject.SetActiveRecursively(false);
 			arrSounds[(int)sounds.coincollect].Play();
 			addPoints();
 		}else
-		if (str1=="tagPowers"){
-			switch (str0){
+		if (colTag=="tagPowers"){
+			switch (colName){
 			case "power_strom":
 				// A second pickup of the same power while it is running is ignored and does not
 				// reset its timer. During blinking, a pickup starts the power again.
@@ -602,10 +602,10 @@ public class carscript : MonoBehaviour {
 				break;
 			}
 		}else
-		if (str1=="tagAmmos"){
+		if (colTag=="tagAmmos"){
 			arrSounds[(int)sounds.ammocollect].Play();
 			collision.gameObject.SetActiveRecursively(false);
-			switch (str0){
+			switch (colName){
 			// Machine-gun style ammo refills weapon 0 and the right counter. Grenades, missiles
 			// and rockets refill weapon 1 and the left counter, 10 each.
 			case "ammo_bullet_MG(Clone)":

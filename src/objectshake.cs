@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public class objectshake : MonoBehaviour {
  
-Vector3 playerTruck;
+Vector3 localPos;
 
 void Start () {
 }
@@ -16,9 +16,9 @@ if(carscript.blnPause || carscript.isGameOver)
 {
     return;
 }
-    playerTruck= transform.localPosition;
-    playerTruck.z=UnityEngine.Random.Range(0.36f,0.4f);
-    transform.localPosition=playerTruck;
+    localPos= transform.localPosition;
+    localPos.z=UnityEngine.Random.Range(0.36f,0.4f);
+    transform.localPosition=localPos;
 
 }
 }
