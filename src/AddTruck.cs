@@ -16,7 +16,7 @@ public class AddTruck : MonoBehaviour {
 			truckName = "prefabs/playertrucks/"+MainMenuUI.gamelevel +"/"+TruckNo+"_playertruck";
 			
 		
-			playerTruck = Instantiate(Resources.Load(truckName), new Vector3(0f, 0.4f, -15f), Quaternion.Euler(0, 0, 0)) as GameObject;
+			playerTruck = Instantiate(Resources.Load(truckName), new Vector3(0f, 0.4f, -15f), Quaternion.identity) as GameObject;
 			// Other scripts look the truck up by this exact name, so renaming it breaks them.
 			playerTruck.name = "playertruck";
 			GameObject.Find("startingscenario_cam").GetComponent<ObjectLookAt>().target =playerTruck.transform;

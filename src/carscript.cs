@@ -146,7 +146,7 @@ public class carscript : MonoBehaviour {
 	private string weaponLeft;
 	public static bool isStartingScenario=true;
 	void  Awake (){
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		isTruckCrashed=false;
 		isGameOver=false;
 		cntPlayerLife=playerResistance=int.Parse(CommonFunctions.getGameDictionaryData("playertruck_"+(int)TruckSelection.selectedTruck+"resistance"));
@@ -203,7 +203,7 @@ public class carscript : MonoBehaviour {
 		arrSounds[(int)sounds.military_TargetAngage]=GameObject.Find("sounds/snd_military_TargetAngage").audio;
 		arrSounds[(int)sounds.military_TheyEverywhere]=GameObject.Find("sounds/snd_military_TheyEverywhere").audio;
 		Invoke("StartBGMusic",1f);
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 
 		carInitialSpeed=20;
 		carMaxSpeed=80;
@@ -293,9 +293,9 @@ public class carscript : MonoBehaviour {
 		carTransform.position=new Vector3(-roadBoundary,carTransform.position.y,carTransform.position.z);
 		// Dead zones: a tilt under 5% or at least 60% of the normalised y axis sets the heading
 		// back to straight ahead. The check is done on each side separately.
-		if (Input.acceleration.normalized.y*100>=60||(Input.acceleration.normalized.y*100>0&&Input.acceleration.normalized.y*100<5))carTransform.eulerAngles = new Vector3(0, 0, 0);
+		if (Input.acceleration.normalized.y*100>=60||(Input.acceleration.normalized.y*100>0&&Input.acceleration.normalized.y*100<5))carTransform.eulerAngles = Vector3.zero;
 		
-		if (Input.acceleration.normalized.y*100<=-60||(Input.acceleration.normalized.y*100<0&&Input.acceleration.normalized.y*100>-5))carTransform.eulerAngles = new Vector3(0, 0, 0);
+		if (Input.acceleration.normalized.y*100<=-60||(Input.acceleration.normalized.y*100<0&&Input.acceleration.normalized.y*100>-5))carTransform.eulerAngles = Vector3.zero;
 		if(Input.GetKey(KeyCode.LeftArrow)){
 			// The arrow keys jump the truck to a fixed lane at x = ±4 rather than steering it.
 			// Left maps to +4 because the truck travels along -z.

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class loading : MonoBehaviour {
 
-	public loading () {}
-
 	public static string ToScene=string.Empty;
 	
 	
